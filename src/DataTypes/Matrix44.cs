@@ -51,13 +51,14 @@ namespace DataTypes
 		}
 
 		/// <summary>
-		/// This constructor sets only the 3x3 rotation and column 3. Row 3 keeps the zeros from the
-		/// field initializer, so mat[15] stays 0 here, unlike the other constructors.
+		/// This constructor sets the 3x3 rotation and column 3. The bottom row becomes 0 0 0 1,
+		/// as in the other constructors.
 		/// </summary>
 		public Matrix44(Vector3 xyz, Vector3 abc)
 		{
 			SetRotationABCDeg(abc);
 			SetColumnVector(3,xyz);
+			mat[15]=1;
 		}
 
 		//Operations ------------------------------------------
@@ -135,11 +136,10 @@ namespace DataTypes
 
 					for(k=0;k<4;k++)
 					{
-						// The sum runs over a[k,i]*b[j,k], which gives res[j,i] = sum of
-						// b[j,k]*a[k,i]. That is the ordinary row-by-column product, so a*b as
-						// written equals a times b in the usual sense. Swapping the operands
-						// changes the result.
-						val=val+a[k,i]*b[j,k];
+						// The sum runs over a[j,k]*b[k,i], which gives res[j,i] as the ordinary
+						// row-by-column product, so a*b as written equals a times b in the usual
+						// sense. Swapping the operands changes the result.
+						val=val+a[j,k]*b[k,i];
 					}
 
                 res[j, i] = val;
