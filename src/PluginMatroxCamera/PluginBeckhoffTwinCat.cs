@@ -257,6 +257,7 @@ namespace PluginMatroxCamera
 
             if (camForm == null)
                 camForm = new FormBeckhoffTwinCat();
+            camForm.parent = this;
             if (!camForm.Visible)
                 camForm.Show();
         }
