@@ -156,6 +156,7 @@ namespace PluginMatroxCamera
                     byte[] inStream = new byte[100];
 
                     //we have a connection
+                    rbc.flagConnected = true;
                     rbc.logMsg = "................PLCClient read loop started..................";
 
                     //start communication loop
@@ -263,9 +264,9 @@ namespace PluginMatroxCamera
             sendString[1] = (byte)'1';
             sendString[2] = (byte)'\r';
             sendString[3] = (byte)'\n';
-            // Index 3 is overwritten and index 4 is left at 0, so the bytes on the wire are 'T',
-            // '1', '\r', 0, 0.
-            sendString[3] = 0;
+            // Index 4 ends the request with 0, so the bytes on the wire are 'T', '1', '\r',
+            // '\n', 0.
+            sendString[4] = 0;
 
             try
             {
