@@ -21,7 +21,7 @@ namespace PluginMatroxCamera.Tests
     {
         public readonly string Dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
         public readonly ICPRogPluginCmd Plugin = new PluginBeckhoffTwinCat();
-        public FormBeckhoffTwinCat Form;
+        public readonly FormBeckhoffTwinCat Form;
 
         public string SettingsFile { get { return Dir + "ConfigBeckhoffTwinCat.xml"; } }
 

@@ -26,7 +26,11 @@ namespace PluginMatroxCamera.Tests
         {
             byte[] request = new byte[T1.Length];
             for (int n = 0; n < request.Length; )
-                n += link.GetStream().Read(request, n, request.Length - n);
+            {
+                int read = link.GetStream().Read(request, n, request.Length - n);
+                Assert.True(read > 0, "the plug-in closed the link");
+                n += read;
+            }
             return request;
         }
 
