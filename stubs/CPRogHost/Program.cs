@@ -27,18 +27,29 @@ namespace CPRogHost
             plugin.ShowGUI();
             plugin.Initialize();
 
+            // Likewise for what a handler of the plug-in's window throws.
+            Application.ThreadException += delegate (object sender, System.Threading.ThreadExceptionEventArgs e) { Console.WriteLine(e.Exception.Message); };
+
             Timer poll = new Timer();
             poll.Interval = 500;
             poll.Tick += delegate
             {
-                int resClass = 0;
-                float[] posCart = new float[3];
-                float[] oriEuler = new float[3];
-                if (plugin.GetTargetPosition(0, ref resClass, ref posCart, ref oriEuler) == 1)
-                    Console.WriteLine(string.Join(" ", resClass, posCart[0], posCart[1], posCart[2], oriEuler[0], oriEuler[1], oriEuler[2]));
-                string msg = plugin.LogMessage();
-                if (msg != "")
-                    Console.WriteLine(msg);
+                // Like a host, print what a plug-in call throws and go on polling.
+                try
+                {
+                    int resClass = 0;
+                    float[] posCart = new float[3];
+                    float[] oriEuler = new float[3];
+                    if (plugin.GetTargetPosition(0, ref resClass, ref posCart, ref oriEuler) == 1)
+                        Console.WriteLine(string.Join(" ", resClass, posCart[0], posCart[1], posCart[2], oriEuler[0], oriEuler[1], oriEuler[2]));
+                    string msg = plugin.LogMessage();
+                    if (msg != "")
+                        Console.WriteLine(msg);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex.Message);
+                }
                 // The plug-in's window is the only one: once it is closed, the host ends.
                 if (Application.OpenForms.Count == 0)
                     Application.ExitThread();
