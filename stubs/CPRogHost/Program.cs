@@ -27,14 +27,14 @@ namespace CPRogHost
             plugin.ShowGUI();
             plugin.Initialize();
 
-            // Likewise for what a handler of the plug-in's window throws.
+            // Like a host, print what a handler of the plug-in's window throws and go on.
             Application.ThreadException += delegate (object sender, System.Threading.ThreadExceptionEventArgs e) { Console.WriteLine(e.Exception.Message); };
 
             Timer poll = new Timer();
             poll.Interval = 500;
             poll.Tick += delegate
             {
-                // Like a host, print what a plug-in call throws and go on polling.
+                // Likewise for what a plug-in call throws: print it and go on polling.
                 try
                 {
                     int resClass = 0;
