@@ -164,14 +164,23 @@ namespace DataTypes
 
 			//Leave Y unchanged if it's not too close to parallel, otherwise choose a  
 			//new Y vector 
-			if(Math.Acos(Cos(x,up))*180/3.141<5)
+			//(rounding can put the cos of parallel vectors above 1, hence the Min)
+			if(Math.Acos(Math.Min(Cos(x,up),1))*180/3.141<5)
 			{  
 				up.x = 1; 
 				up.y = 0; 
 				up.z = 0;
+				//x along X would be parallel to that one too, so take Y instead
+				if(Math.Abs(x.x)>0.99)
+				{
+					up.x = 0;
+					up.y = 1;
+				}
 			}   
-			// y = up × x, then up = x × y, which makes all three perpendicular.
+			// y = up × x, then up = x × y, which makes all three perpendicular. y is normalized,
+			// so up has length 1 as well.
 			y=Cross(up,x);
+			Normalize(ref y);
 			up = Cross(x,y);
 		}
 

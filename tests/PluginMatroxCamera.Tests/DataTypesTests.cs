@@ -154,7 +154,7 @@ namespace PluginMatroxCamera.Tests
         }
 
         [Fact]
-        public void CreateCoordSystem_ReplacesANearlyParallelUp()
+        public void CreateCoordSystem_ReplacesAParallelUp_AndReturnsUnitAxes()
         {
             Vector3 x = new Vector3(0f, 0f, 2f);
             Vector3 up = new Vector3(0.01f, 0f, 1f);
@@ -167,9 +167,23 @@ namespace PluginMatroxCamera.Tests
             Near(new Vector3(1f, 0f, 0f), up);
 
             Vector3 x2 = new Vector3(1f, 0f, 0f);
-            Vector3 up2 = new Vector3(1f, 1f, 0f);
+            Vector3 up2 = new Vector3(2f, 3f, 0f);
             Vector3.CreateCoordSystem(ref x2, ref up2, ref y);
+            Near(new Vector3(0f, 0f, -1f), y);
             Near(new Vector3(0f, 1f, 0f), up2);
+
+            // x along X, up parallel to it: the replacement must not be X.
+            x2 = new Vector3(2f, 0f, 0f);
+            up2 = new Vector3(3f, 0f, 0f);
+            Vector3.CreateCoordSystem(ref x2, ref up2, ref y);
+            Near(new Vector3(0f, 0f, -1f), y);
+            Near(new Vector3(0f, 1f, 0f), up2);
+
+            // Exactly parallel, where the cos rounds above 1.
+            x2 = new Vector3(0f, 1f, 1f);
+            up2 = new Vector3(0f, 1f, 1f);
+            Vector3.CreateCoordSystem(ref x2, ref up2, ref y);
+            Near(new Vector3(1f, 0f, 0f), up2);
         }
     }
 }
