@@ -328,8 +328,18 @@ namespace DataTypes
 			angle = aa * rad2deg;
 
 			// At angle 0 any axis is valid, so +z is returned instead of dividing by sin 0. Near
-			// 180° sin is also close to 0, and the division below can blow up.
-			if (Math.Abs(angle) > 0.00001)
+			// 180° sin is also close to 0, so the axis comes from R + I = 2*axis*axis^T instead:
+			// its column with the largest diagonal entry points along the axis.
+			if (Math.Abs(angle) > 179.99)
+			{
+				int c = 0;
+				if (this[1,1] > this[c,c]) c = 1;
+				if (this[2,2] > this[c,c]) c = 2;
+				axis = GetColumnVector(c);
+				axis[c] = axis[c] + 1;
+				Vector3.Normalize(ref axis);
+			}
+			else if (Math.Abs(angle) > 0.00001)
 			{
 				axis = new Vector3();
 				axis.x = this[2,1] - this[1,2];

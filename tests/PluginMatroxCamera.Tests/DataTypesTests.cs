@@ -111,6 +111,13 @@ namespace PluginMatroxCamera.Tests
             Assert.Equal(60.0, angle, 2);
             Near(new Vector3(1f, 0f, 0f), axis);
 
+            // Rz(90)*Rx(180) turns 180° about the diagonal of x and y.
+            Matrix44 flip = new Matrix44();
+            flip.ABCToMatrix(90f, 0f, 180f);
+            flip.GetAxisAngle(ref axis, ref angle);
+            Assert.Equal(180.0, angle, 2);
+            Near(new Vector3(0.70710678f, 0.70710678f, 0f), axis);
+
             new Matrix44().GetAxisAngle(ref axis, ref angle);
             Assert.Equal(0.0, angle, 3);
             Near(new Vector3(0f, 0f, 1f), axis);
