@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
+using System.Security;
 using DataTypes;
 
 namespace PluginMatroxCamera
@@ -49,11 +50,12 @@ namespace PluginMatroxCamera
 
         public void ReadParameterFile(string path)
         {
+            XmlTextReader reader = null;
             try
             {
                 // The path is joined without a separator, so it must already end with a directory
                 // separator.
-                XmlTextReader reader = new XmlTextReader(path + fnParameterFile);
+                reader = new XmlTextReader(path + fnParameterFile);
                 // External DTDs and entities are not resolved while reading.
                 reader.XmlResolver = null;
                 reader.MoveToContent();
@@ -119,6 +121,8 @@ namespace PluginMatroxCamera
             {
                 // Any missing attribute or bad number ends reading here. Fields read before the
                 // failure keep their values, and later fields stay at their defaults.
+                if (reader != null)
+                    reader.Close();
                 MessageBox.Show("Could not read parameter file: " + ex.Message, "Ini File Error");
             }
         }
@@ -155,8 +159,8 @@ namespace PluginMatroxCamera
                 file.WriteLine(text);
 
                 // Needs parameterList[0] to exist; if it does not, the exception is shown by the
-                // catch below.
-                text = "   <Connection Active=\"true\" IP=\"" + parameterList[0].ipadress + "\" Port=\"" + parameterList[0].port + "\" Description=\"" + parameterList[0].descr + "\"/>";
+                // catch below. The texts are escaped, so that & < > " ' in them keep the file valid.
+                text = "   <Connection Active=\"true\" IP=\"" + SecurityElement.Escape(parameterList[0].ipadress) + "\" Port=\"" + parameterList[0].port + "\" Description=\"" + SecurityElement.Escape(parameterList[0].descr) + "\"/>";
                 file.WriteLine(text);
 
                 text = "   <Geometry MaxWaitTime=\"" + parameterList[0].maxWaitTime.ToString() +
@@ -177,6 +181,7 @@ namespace PluginMatroxCamera
             }
             catch (Exception ex2)
             {
+                file.Close();
                 MessageBox.Show("Cannot write parameter file: " + ex2.Message, "Error");
             }
         }

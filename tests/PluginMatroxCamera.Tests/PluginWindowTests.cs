@@ -89,19 +89,21 @@ namespace PluginMatroxCamera.Tests
             {
                 host.Form.textBoxIPAddress.Text = "127.0.0.2";
                 host.Form.textBoxPort.Text = "50020";
-                host.Form.textBoxDescription.Text = "edited";
+                host.Form.textBoxDescription.Text = "edited <PLC> & \"it's\"";
                 host.Form.textBoxTestResY.Text = "-8";
                 host.Form.textBoxTestResB.Text = "12";
                 host.Form.textBoxModelClass.Text = "9";
 
                 ClickUpdateParameter(host);
 
+                // Well-formed, so reading it back shows no message box.
+                new System.Xml.XmlDocument().Load(host.SettingsFile);
                 IniFileReader saved = new IniFileReader();
                 saved.ReadParameterFile(host.Dir);
                 IniFileReader.CameraData data = saved.parameterList[0];
                 Assert.Equal("127.0.0.2", data.ipadress);
                 Assert.Equal(50020, data.port);
-                Assert.Equal("edited", data.descr);
+                Assert.Equal("edited <PLC> & \"it's\"", data.descr);
                 Assert.Equal(30f, data.maxWaitTime);
                 Assert.Equal(new float[] { 1.5f, -8f, 3f }, data.simPos.ToFloatArray());
                 Assert.Equal(new float[] { 4f, 12f, 6f }, data.simOri.ToFloatArray());
