@@ -102,6 +102,8 @@ namespace PluginMatroxCamera
             {
                 this.clientSocket.Close();
             }
+            // Connect can start the link again.
+            this.flagConnected = false;
         }
 
         static void writeLoop(object Context)
@@ -142,9 +144,13 @@ namespace PluginMatroxCamera
                     Thread.Sleep(200);
 
                     //connect
+                    if (rbc.clientSocket != null)
+                    {
+                        rbc.clientSocket.Close();
+                    }
                     rbc.clientSocket = new TcpClient();
-                    // A new socket is opened on every reconnect attempt. The write thread picks up
-                    // serverStream through the shared field.
+                    // A new socket is opened on every reconnect attempt, and the previous one is
+                    // closed first. The write thread picks up serverStream through the shared field.
                     rbc.clientSocket.Connect(rbc.ipAdress, rbc.port);
                     rbc.serverStream = rbc.clientSocket.GetStream();
                     // A 10 s timeout makes Read throw when the controller goes quiet. The thread
@@ -218,8 +224,8 @@ namespace PluginMatroxCamera
                 this.logMsg = "Starting to connect - debug communication is on";
                 Thread.Sleep(50);
             }
-            // Threads are started only once. Because of the null checks, a second Connect after
-            // Disconnect does not restart stopped threads.
+            // A thread is started when there is none yet or the last one has stopped, so Connect
+            // after Disconnect starts the link again.
             if (!this.flagConnected)
             {
                 //connect to the robot server, prepare for this by stopping all threads (just in case)
@@ -228,7 +234,7 @@ namespace PluginMatroxCamera
                 this.flagValidResult = false;
 
                 //start new  read loop
-                if (this.commThread == null)
+                if (this.commThread == null || !this.commThread.IsAlive)
                 {
                     this.commThread = new Thread(readLoop);
                     this.commThread.Priority = ThreadPriority.Normal;
@@ -239,7 +245,7 @@ namespace PluginMatroxCamera
                 }
 
                 //start status write loop
-                if (this.writeThread == null)
+                if (this.writeThread == null || !this.writeThread.IsAlive)
                 {
                     this.writeThread = new Thread(writeLoop);
                     this.writeThread.Priority = ThreadPriority.Normal;

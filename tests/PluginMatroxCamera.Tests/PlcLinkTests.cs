@@ -95,6 +95,33 @@ namespace PluginMatroxCamera.Tests
         }
 
         [Fact]
+        public void ConnectAfterDisconnect_LinksAgain()
+        {
+            TcpListener plc = new TcpListener(IPAddress.Loopback, 0);
+            plc.Start();
+            PLCClientTCPIP client = new PLCClientTCPIP();
+            client.ipAdress = "127.0.0.1";
+            client.port = ((IPEndPoint)plc.LocalEndpoint).Port;
+            try
+            {
+                client.Connect();
+                using (TcpClient link = Accept(plc))
+                    Assert.Equal(T1, ReadRequest(link));
+                client.Disconnect();
+                Assert.False(client.GetConnectionStatus());
+
+                client.Connect();
+                using (TcpClient link = Accept(plc))
+                    Assert.Equal(T1, ReadRequest(link));
+            }
+            finally
+            {
+                client.Disconnect();
+                plc.Stop();
+            }
+        }
+
+        [Fact]
         public void ParseString_ReadsTenths_NothingRecognized_AndParseErrors()
         {
             PLCClientTCPIP client = new PLCClientTCPIP();
